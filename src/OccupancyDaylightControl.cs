@@ -9,6 +9,11 @@ using NetworkLayout;
 internal class OccupancyDaylightControl : OccupancyDaylightScript
 {
     /// <summary>
+    /// Id under which the plug-in hands out this script.
+    /// </summary>
+    public const string ScriptId = "OccupancyDaylightControl";
+
+    /// <summary>
     /// Collects the replies to the two bank reads; a complete settings row exists only once both
     /// halves have arrived.
     /// </summary>
@@ -61,7 +66,7 @@ internal class OccupancyDaylightControl : OccupancyDaylightScript
         };
     }
 
-    protected override void QueryData(NetworkNode node)
+    protected override void ResetNodeValues(NetworkNode node)
     {
         // A fresh instance per query, so flags from an earlier node or query cannot complete the
         // row early.
@@ -94,7 +99,7 @@ internal class OccupancyDaylightControl : OccupancyDaylightScript
 
         var mb12Data = new byte[ConstantLookup.dw(6)];
 
-        // Each flag is stored as one of two byte values; HandleSettingsMessage reads a flag back
+        // Each flag is stored as one of two byte values; HandleMessage reads a flag back
         // as true only when it equals the value written for true.
         mb12Data[ConstantLookup.dw(2)] = (byte) (ledIndicator ? ConstantLookup.dw(0) : ConstantLookup.dw(2));
         mb12Data[ConstantLookup.dw(0)] = (byte) (occupancy ? ConstantLookup.dw(0) : ConstantLookup.dw(2));
@@ -105,7 +110,7 @@ internal class OccupancyDaylightControl : OccupancyDaylightScript
         LockMemoryBank((ushort) ConstantLookup.dw(14), node);
     }
 
-    protected override void HandleSettingsMessage(CommunicationMessage message)
+    protected override void HandleMessage(CommunicationMessage message)
     {
         var deviceAddress = message.DC;
         var temp = ConstantLookup.dw(13);

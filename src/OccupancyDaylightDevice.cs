@@ -9,6 +9,11 @@ using DevicesOccupancyDaylight = Utility.FeatureSet.OccupancyDaylight;
 /// </summary>
 internal class OccupancyDaylightDevice : OccupancyDaylightControl
 {
+    /// <summary>
+    /// Id under which the plug-in hands out this script.
+    /// </summary>
+    public new const string ScriptId = "OccupancyDaylightDevice";
+
     internal OccupancyDaylightDevice(ICommunicationManager commManager) : base(commManager)
     {
         var occupancyMode = new DataTable(DevicesOccupancyDaylight.OccupancyMode);

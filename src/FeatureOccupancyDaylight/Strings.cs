@@ -1,0 +1,13 @@
+namespace FeatureOccupancyDaylight
+{
+    /// <summary>
+    /// Texts the plug-in shows to the user.
+    /// </summary>
+    internal static class Strings
+    {
+        /// <summary>
+        /// Warning for a prolong time above 60 seconds other than 255.
+        /// </summary>
+        internal const string ExtraText = "Prolong time above 60 is accepted only as 255.";
+    }
+}
