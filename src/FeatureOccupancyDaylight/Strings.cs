@@ -6,7 +6,7 @@ namespace FeatureOccupancyDaylight
     internal static class Strings
     {
         /// <summary>
-        /// Warning for a prolong time above 60 seconds other than 255.
+        /// Warning for a prolong time above 60 other than 255.
         /// </summary>
         internal const string ExtraText = "Prolong time above 60 is accepted only as 255.";
     }
