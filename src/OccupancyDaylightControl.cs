@@ -112,18 +112,13 @@ internal class OccupancyDaylightControl : OccupancyDaylightScript
 
     protected override void HandleMessage(CommunicationMessage message)
     {
-        var deviceAddress = message.DC;
-        var temp = ConstantLookup.dw(13);
-
         // The reply carries the bank in DC, and each branch fills only its own half of the data.
-        if (deviceAddress == temp)
+        if (message.DC == ConstantLookup.dw(13))
         {
             var holdTime = message.Data[ConstantLookup.dw(2)];
             var prolongTime = message.Data[ConstantLookup.dw(0)];
             var graceFading = message.Data[ConstantLookup.dw(1)];
-
-            temp = ConstantLookup.dw(6);
-            var backgroundLightLevel = message.Data[temp];
+            var backgroundLightLevel = message.Data[ConstantLookup.dw(6)];
 
             _occupancyDaylightData.SetTimings(holdTime, prolongTime, graceFading, backgroundLightLevel);
         }
@@ -131,12 +126,8 @@ internal class OccupancyDaylightControl : OccupancyDaylightScript
         if (message.DC == ConstantLookup.dw(14))
         {
             var ledIndicator = message.Data[ConstantLookup.dw(2)] == ConstantLookup.dw(0);
-
-            temp = ConstantLookup.dw(0);
-            var occupancy = message.Data[temp] == ConstantLookup.dw(0);
-
-            temp = ConstantLookup.dw(1);
-            var daylightBasedControl = message.Data[temp] == ConstantLookup.dw(0);
+            var occupancy = message.Data[ConstantLookup.dw(0)] == ConstantLookup.dw(0);
+            var daylightBasedControl = message.Data[ConstantLookup.dw(1)] == ConstantLookup.dw(0);
 
             _occupancyDaylightData.SetFlags(ledIndicator, occupancy, daylightBasedControl);
         }

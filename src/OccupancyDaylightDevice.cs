@@ -97,9 +97,7 @@ internal class OccupancyDaylightDevice : OccupancyDaylightControl
     {
         // Replies are matched by Addr rather than DC, because both values share one bank and
         // differ only by address.
-        var deviceAddress = message.Addr;
-
-        if (deviceAddress == ConstantLookup.dw(15))
+        if (message.Addr == ConstantLookup.dw(15))
         {
             var row = FeatureData[DevicesOccupancyDaylight.OccupancyMode].Rows;
             // The row array matches the table's single byte column.
