@@ -99,18 +99,18 @@ internal class OccupancyDaylightDevice : OccupancyDaylightControl
         // differ only by address.
         if (message.Addr == ConstantLookup.dw(15))
         {
-            var row = FeatureData[DevicesOccupancyDaylight.OccupancyMode].Rows;
+            var rows = FeatureData[DevicesOccupancyDaylight.OccupancyMode].Rows;
             // The row array matches the table's single byte column.
             var values = new object[ConstantLookup.dw(0)];
             values[ConstantLookup.dw(2)] = message.Data[ConstantLookup.dw(2)];
-            row.Add(values);
+            rows.Add(values);
         }
         else if (message.Addr == ConstantLookup.dw(16))
         {
-            var row = FeatureData[DevicesOccupancyDaylight.EcoLevel].Rows;
+            var rows = FeatureData[DevicesOccupancyDaylight.EcoLevel].Rows;
             var values = new object[ConstantLookup.dw(0)];
             values[ConstantLookup.dw(2)] = message.Data[ConstantLookup.dw(2)];
-            row.Add(values);
+            rows.Add(values);
         }
     }
 }
