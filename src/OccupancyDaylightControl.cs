@@ -26,8 +26,8 @@ internal class OccupancyDaylightControl : OccupancyDaylightScript
         public bool LedIndicator { get; private set; }
         public bool Occupancy { get; private set; }
         public bool DaylightBasedControl { get; private set; }
-        public bool IsFirstFlagSet { get; private set; }
-        public bool IsSecondFlagSet { get; private set; }
+        public bool HasTimings { get; private set; }
+        public bool HasFlags { get; private set; }
 
         public void SetTimings(int holdTime, int prolongTime, int graceFading, int backgroundLightLevel)
         {
@@ -36,7 +36,7 @@ internal class OccupancyDaylightControl : OccupancyDaylightScript
             GraceFading = graceFading;
             BackgroundLightLevel = backgroundLightLevel;
             // Marks the timing half as received so the row is not emitted before the flags arrive.
-            IsFirstFlagSet = ConstantLookup.dw(0) != 0;
+            HasTimings = ConstantLookup.dw(0) != 0;
         }
 
         public void SetFlags(bool ledIndicator, bool occupancy, bool daylightBasedControl)
@@ -46,7 +46,7 @@ internal class OccupancyDaylightControl : OccupancyDaylightScript
             DaylightBasedControl = daylightBasedControl;
             // Marks the flag half as received; together with the timing mark this gates
             // AddSettingsRow.
-            IsSecondFlagSet = ConstantLookup.dw(0) != 0;
+            HasFlags = ConstantLookup.dw(0) != 0;
         }
     }
 
@@ -133,7 +133,7 @@ internal class OccupancyDaylightControl : OccupancyDaylightScript
         }
 
         // Either reply may arrive first, so the row is added only once both halves are set.
-        if (_occupancyDaylightData.IsFirstFlagSet && _occupancyDaylightData.IsSecondFlagSet)
+        if (_occupancyDaylightData.HasTimings && _occupancyDaylightData.HasFlags)
         { AddSettingsRow(_occupancyDaylightData.HoldTime, _occupancyDaylightData.ProlongTime, _occupancyDaylightData.GraceFading, _occupancyDaylightData.BackgroundLightLevel, _occupancyDaylightData.LedIndicator, _occupancyDaylightData.Occupancy, _occupancyDaylightData.DaylightBasedControl); }
     }
 }
