@@ -14,7 +14,7 @@ namespace FeatureOccupancyDaylight
         /// </summary>
         /// <param name="properties">Properties of the device.</param>
         /// <param name="viewModel">View model to fill.</param>
-        internal static void UpdateFromViewModel(IDeviceProperties properties, FeatureViewModel viewModel)
+        internal static void UpdateFromDeviceProperties(IDeviceProperties properties, FeatureViewModel viewModel)
         {
             var model = (OccupancyDaylightViewModelData) viewModel;
             model.HoldTime.Value = properties.GetDefaultValue<int>(OccupancyDaylight.HoldTime);

@@ -53,7 +53,7 @@ namespace FeatureOccupancyDaylight
         public void InitializeViewModel(IDeviceProperties properties, FeatureViewModel viewModel, NetworkNode readNode = null)
         {
             // readNode is not used; only the device properties fill the view model.
-            DaylightModelUpdater.UpdateFromViewModel(properties, viewModel);
+            DaylightModelUpdater.UpdateFromDeviceProperties(properties, viewModel);
         }
 
         public FeatureDataHandlerBase GetDataHandler(FeatureViewModel viewModel, IFeatures featureSet = null, PrivilegesData privilegesData = null)
