@@ -45,9 +45,7 @@ namespace FeatureOccupancyDaylight
         {
             // The featureId, readableName and specialParametersObject arguments are ignored; the
             // id and short name always come from OccupancyDaylight.
-            OccupancyDaylightViewModel viewModel = new OccupancyDaylightViewModel(OccupancyDaylight.FeatureId, OccupancyDaylight.ShortName, featureVersion);
-
-            return viewModel;
+            return new OccupancyDaylightViewModel(OccupancyDaylight.FeatureId, OccupancyDaylight.ShortName, featureVersion);
         }
 
         public void InitializeViewModel(IDeviceProperties properties, FeatureViewModel viewModel, NetworkNode readNode = null)
